@@ -28,9 +28,7 @@ namespace BlueTest3 {
 			// here; out-of-range values are passed on unchanged.
 			ushort freq = Convert.ToUInt16(Parameters[0].Value);
 			ushort amplitude = Convert.ToUInt16(Parameters[1].Value);
-			// A signed "Data Constant" still goes through Convert.ToUInt16, so a negative value
-			// throws OverflowException instead of being sent.
-			ushort constant = Convert.ToUInt16(Parameters[2].Value);
+			ushort constant = (ushort)Convert.ToInt16(Parameters[2].Value);
 			return TestEngine.radiotestPcmTone(Test.engine.truetest_handle, freq, amplitude, constant);
 		}
 
