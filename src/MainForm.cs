@@ -15,8 +15,10 @@ namespace BlueTest3
         internal TextBox[] paramBoxes = new TextBox[3];
         internal Button executeButton = new Button();
         internal TextBox reportBox = new TextBox();
+        internal Timer ctsTimer = new Timer();
 
         private List<Test> tests = new List<Test>();
+        private Test ctsTest;
 
         public MainForm()
         {
@@ -79,6 +81,8 @@ namespace BlueTest3
             reportBox.ScrollBars = ScrollBars.Vertical;
             reportBox.SetBounds(380, 45, 410, 405);
 
+            ctsTimer.Tick += ctsTimer_Tick;
+
             Controls.AddRange(new Control[] { transportBox, portBox, connectButton, testList, executeButton, reportBox });
             testList.SelectedIndex = 0;
         }
@@ -124,6 +128,7 @@ namespace BlueTest3
         {
             if (Test.engine.truetest_handle != 0)
             {
+                ctsTimer.Stop();
                 Test.engine.close();
                 report(true, "Disconnected.");
             }
@@ -156,6 +161,7 @@ namespace BlueTest3
                 return;
             }
 
+            ctsTimer.Stop();
             try
             {
                 int r = test.performTest();
@@ -168,11 +174,22 @@ namespace BlueTest3
                 {
                     report(true, string.Format(test.getReport(), r == 1 ? "OK" : "FAILED (" + r + ")"));
                 }
+                if (r == 1 && test.getCtsTestPeriod() > 0)
+                {
+                    ctsTest = test;
+                    ctsTimer.Interval = test.getCtsTestPeriod();
+                    ctsTimer.Start();
+                }
             }
             catch (Exception ex)
             {
                 report(true, test.Name + ": " + ex.Message);
             }
+        }
+
+        private void ctsTimer_Tick(object sender, EventArgs e)
+        {
+            ctsTest.performCtsTest();
         }
     }
 }

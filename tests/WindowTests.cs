@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using BlueTest3;
 using Xunit;
 
@@ -46,7 +47,7 @@ namespace BluetoothChipTest.Tests
             return click(form.executeButton);
         }
 
-        private string click(System.Windows.Forms.Button button)
+        private string click(Button button)
         {
             int start = form.reportBox.Text.Length;
             button.PerformClick();
@@ -137,6 +138,99 @@ namespace BluetoothChipTest.Tests
             Assert.StartsWith("CFG IQ TRIM: ", report);
             Assert.DoesNotContain("Sent Command", report);
             Assert.Contains("Radio Test PAUSE OK", execute("PAUSE"));
+        }
+
+        [Fact]
+        public void ProvokeFaultReportsTheCodeItSent()
+        {
+            connect("BCSP", "COM1");
+            Assert.Contains("Provoke Fault 0x1F OK", execute("Provoke Fault", "1F"));
+        }
+
+        [Fact]
+        public void CfgIqTrimThenRadioStatusShowsTheTrimInHex()
+        {
+            connect("BCSP", "COM1");
+            execute("CFG IQ TRIM", "1A5");
+            string report = execute("RADIO STATUS");
+            Assert.Contains("IQ trim: 0x1A5", report);
+            Assert.Contains("Radio Test RADIO STATUS OK", report);
+        }
+
+        [Fact]
+        public void TxstartPowerThenRadioStatusFullShowsBothLevels()
+        {
+            connect("BCSP", "COM1");
+            execute("TXSTART", "2441", "255,50", "0");
+            string report = execute("RADIO STATUS FULL");
+            Assert.Contains("Internal transmission level: 50", report);
+            Assert.Contains("External transmission level: 255", report);
+        }
+
+        [Theory]
+        [InlineData("RXDATA1", "RXPKTSTATS: NP: 16, NGP: 12, NCP: 4, RSSI: 96,1.")]
+        [InlineData("RXSTART2", "RSSI: 96.")]
+        [InlineData("BIT ERR1", "Bits received                    10000")]
+        public void ContinuousTestPollsUntilPause(string name, string polled)
+        {
+            connect("BCSP", "COM1");
+            execute(name, "2441", "0", "4");
+            Assert.True(form.ctsTimer.Enabled);
+            Assert.Equal(500, form.ctsTimer.Interval);
+
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!form.reportBox.Text.Contains(polled) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+            }
+            Assert.Contains(polled, form.reportBox.Text);
+
+            execute("PAUSE");
+            Assert.False(form.ctsTimer.Enabled);
+        }
+
+        [Fact]
+        public void DisconnectStopsPolling()
+        {
+            connect("BCSP", "COM1");
+            execute("RXDATA1");
+            click(form.connectButton);
+            Assert.False(form.ctsTimer.Enabled);
+        }
+
+        [Fact]
+        public void OverSpiOnlyTestsWithoutHqCanBeExecuted()
+        {
+            Assert.Contains("Connected over SPI on 1.", connect("SPI", "1"));
+            foreach (string name in new[] { "RADIO STATUS", "RXDATA1", "Provoke Fault" })
+            {
+                select(name);
+                Assert.False(form.executeButton.Enabled, name);
+            }
+            Assert.Contains("Radio Test CFG PKT OK", execute("CFG PKT"));
+        }
+
+        [Fact]
+        public void SetPioThenReadPioReportsTheBitsSet()
+        {
+            connect("BCSP", "COM1");
+            Assert.Contains("Mask: 11110000, Port: 10100000", execute("Set PIO", "11110000", "10100101"));
+            Assert.Equal("Mask: 11110000, Port: 10100000" + Environment.NewLine, execute("Read PIO"));
+        }
+
+        [Fact]
+        public void ReadChipVersionReportsItInHex()
+        {
+            connect("BCSP", "COM1");
+            Assert.Equal("Chip version: 0x3A02" + Environment.NewLine, execute("Read chip version"));
+        }
+
+        [Fact]
+        public void PcmToneSendsANegativeDataConstant()
+        {
+            connect("BCSP", "COM1");
+            string report = execute("PCM TONE", "2", "6", "-1");
+            Assert.Contains("Radio Test PCM TONE OK", report);
         }
     }
 }
