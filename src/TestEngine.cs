@@ -14,7 +14,6 @@ namespace BlueTest3
 
         public bool openSpi(int port)
         {
-            close();
             truetest_handle = openTestEngineSpi(port, 0, 0);
             carriesHq = false;
             return truetest_handle != 0;
@@ -22,7 +21,6 @@ namespace BlueTest3
 
         public bool openBcsp(string device)
         {
-            close();
             truetest_handle = openTestEngine(TRANSPORT_BCSP, device, 38400, 5000, 0);
             carriesHq = truetest_handle != 0;
             return truetest_handle != 0;

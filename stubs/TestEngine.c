@@ -91,13 +91,6 @@ int radiotestTxstart(u32 h, u16 freq, u16 pint, u16 pext, short mod)
     return 1;
 }
 
-int radiotestTxdata1(u32 h, u16 freq, u16 pint, u16 pext)
-{
-    CALL(h, ", loFreq=%u, powerInt=%u, powerExt=%u", freq, pint, pext);
-    set_tx("TXDATA1", freq, pint, pext);
-    return 1;
-}
-
 int radiotestTxdata2(u32 h, u16 cc, u16 pint, u16 pext)
 {
     CALL(h, ", countryCode=%u, powerInt=%u, powerExt=%u", cc, pint, pext);
@@ -105,26 +98,18 @@ int radiotestTxdata2(u32 h, u16 cc, u16 pint, u16 pext)
     return 1;
 }
 
-int radiotestTxdata3(u32 h, u16 freq, u16 pint, u16 pext)
-{
-    CALL(h, ", loFreq=%u, powerInt=%u, powerExt=%u", freq, pint, pext);
-    set_tx("TXDATA3", freq, pint, pext);
-    return 1;
-}
-
-int radiotestTxdata4(u32 h, u16 freq, u16 pint, u16 pext)
-{
-    CALL(h, ", loFreq=%u, powerInt=%u, powerExt=%u", freq, pint, pext);
-    set_tx("TXDATA4", freq, pint, pext);
-    return 1;
-}
-
-int radiotestLoopback(u32 h, u16 freq, u16 pint, u16 pext)
-{
-    CALL(h, ", loFreq=%u, powerInt=%u, powerExt=%u", freq, pint, pext);
-    set_tx("LOOP BACK", freq, pint, pext);
-    return 1;
-}
+/* The TX starts that set frequency and powers alike. */
+#define TX_START(fn, mode) \
+    int fn(u32 h, u16 freq, u16 pint, u16 pext) \
+    { \
+        CALL(h, ", loFreq=%u, powerInt=%u, powerExt=%u", freq, pint, pext); \
+        set_tx(mode, freq, pint, pext); \
+        return 1; \
+    }
+TX_START(radiotestTxdata1, "TXDATA1")
+TX_START(radiotestTxdata3, "TXDATA3")
+TX_START(radiotestTxdata4, "TXDATA4")
+TX_START(radiotestLoopback, "LOOP BACK")
 
 int radiotestRxstart1(u32 h, u16 freq, int hi_side, u16 atten)
 {
