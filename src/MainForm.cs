@@ -99,12 +99,12 @@ namespace BlueTest3
 
         private Test selectedTest()
         {
-            return testList.SelectedIndex < 0 ? null : tests[testList.SelectedIndex];
+            return tests[testList.SelectedIndex];
         }
 
         private void updateExecute()
         {
-            executeButton.Enabled = selectedTest() != null && selectedTest().getExecuteValidity();
+            executeButton.Enabled = selectedTest().getExecuteValidity();
         }
 
         private void testList_SelectedIndexChanged(object sender, EventArgs e)
@@ -112,7 +112,7 @@ namespace BlueTest3
             Test test = selectedTest();
             for (int i = 0; i < paramBoxes.Length; i++)
             {
-                bool shown = test != null && i < test.no_params;
+                bool shown = i < test.no_params;
                 paramLabels[i].Visible = shown;
                 paramBoxes[i].Visible = shown;
                 if (shown)
