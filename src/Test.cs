@@ -40,7 +40,6 @@ namespace BlueTest3
         {
             try
             {
-                string[] powers = text.Split(',');
                 switch (Type)
                 {
                     case eDataType.x:
@@ -57,6 +56,7 @@ namespace BlueTest3
                         Value = int.Parse(text);
                         break;
                     case eDataType.p:
+                        string[] powers = text.Split(',');
                         if (powers.Length != 2)
                         {
                             return false;

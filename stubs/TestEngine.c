@@ -146,9 +146,8 @@ int radiotestRxdata2(u32 h, u16 cc, int hi_side, u16 atten)
     return 1;
 }
 
-static void start_ber(const char *mode, int sample_size)
+static void start_ber(int sample_size)
 {
-    chip.mode = mode;
     chip.sample_size = sample_size;
     memset(chip.ber, 0, sizeof chip.ber);
 }
@@ -157,7 +156,7 @@ int radiotestBer1(u32 h, u16 freq, int hi_side, u16 atten, int sample_size)
 {
     CALL(h, ", loFreq=%u, hiSide=%d, attenuation=%u, sampleSize=%d", freq, hi_side, atten, sample_size);
     set_rx("BIT ERR1", freq, atten);
-    start_ber("BIT ERR1", sample_size);
+    start_ber(sample_size);
     return 1;
 }
 
@@ -165,7 +164,7 @@ int radiotestBer2(u32 h, u16 cc, int hi_side, u16 atten, int sample_size)
 {
     CALL(h, ", countryCode=%u, hiSide=%d, attenuation=%u, sampleSize=%d", cc, hi_side, atten, sample_size);
     set_rx("BIT ERR2", chip.lo_freq, atten);
-    start_ber("BIT ERR2", sample_size);
+    start_ber(sample_size);
     return 1;
 }
 
@@ -173,7 +172,7 @@ int radiotestBerLoopback(u32 h, u16 freq, u16 pint, u16 pext, int sample_size)
 {
     CALL(h, ", loFreq=%u, powerInt=%u, powerExt=%u, sampleSize=%d", freq, pint, pext, sample_size);
     set_tx("BER LOOP BACK", freq, pint, pext);
-    start_ber("BER LOOP BACK", sample_size);
+    start_ber(sample_size);
     return 1;
 }
 
