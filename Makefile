@@ -8,7 +8,8 @@ stubs/libTestEngine.so: stubs/TestEngine.c
 	gcc -shared -fPIC -o $@ $<
 
 test: stubs/libTestEngine.so
-	xvfb-run -a dotnet test tests
+	dotnet build tests
+	xvfb-run -a -e /dev/stderr dotnet test tests --no-build
 
 run: build
 	mono src/bin/Debug/net48/BluetoothChipTest.exe
