@@ -23,7 +23,7 @@ namespace BlueTest3
             {
                 if (i < no_params)
                 {
-                    parameter[i + 1] = Convert.ToInt32(Parameters[i].Value);
+                    parameter[i + 1] = Parameters[i].Value;
                 }
                 else
                 {
@@ -97,10 +97,10 @@ namespace BlueTest3
         {
             ushort[] data = new ushort[8];
 
-            var result = Convert.ToInt32(TestEngine.radiotestRadioStatus(engine.truetest_handle));
+            var result = TestEngine.radiotestRadioStatus(engine.truetest_handle);
             if (result == 1)
             {
-                result = Convert.ToInt32(TestEngine.hqGetRadioStatus(engine.truetest_handle, ref data[0], RADIOTEST_TIMEOUT));
+                result = TestEngine.hqGetRadioStatus(engine.truetest_handle, ref data[0], RADIOTEST_TIMEOUT);
             }
 
             if (result == 1)
@@ -178,7 +178,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestTxstart(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal, Convert.ToInt16(Parameters[2].Value)));
+            return TestEngine.radiotestTxstart(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal, Convert.ToInt16(Parameters[2].Value));
         }
     }
 
@@ -215,7 +215,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestTxdata1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal));
+            return TestEngine.radiotestTxdata1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal);
         }
     }
 
@@ -252,7 +252,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestTxdata2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal));
+            return TestEngine.radiotestTxdata2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal);
         }
     }
 
@@ -289,7 +289,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestTxdata3(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal));
+            return TestEngine.radiotestTxdata3(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal);
         }
     }
 
@@ -326,7 +326,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestTxdata4(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal));
+            return TestEngine.radiotestTxdata4(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal);
         }
     }
 
@@ -372,7 +372,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestRxstart1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToInt32(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value)));
+            return TestEngine.radiotestRxstart1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Parameters[1].Value, Convert.ToUInt16(Parameters[2].Value));
         }
     }
 
@@ -393,12 +393,12 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestRxstart2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value), 32u));
+            return TestEngine.radiotestRxstart2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value), 32u);
         }
 
         public override int performCtsTest()
         {
-            int result = Convert.ToInt32(TestEngine.hqGetRssi(engine.truetest_handle, 1000, 1, ref dataArrayUS[0]));
+            int result = TestEngine.hqGetRssi(engine.truetest_handle, 1000, 1, ref dataArrayUS[0]);
             if (result == 1)
             {
                 dialog.report(true, string.Format("RSSI: {0}.", dataArrayUS[0]));
@@ -431,7 +431,7 @@ namespace BlueTest3
 
         public override int performCtsTest()
         {
-            int result = Convert.ToInt32(TestEngine.hqGetRxdata(engine.truetest_handle, 1000, ref dataArrayUS[0]));
+            int result = TestEngine.hqGetRxdata(engine.truetest_handle, 1000, ref dataArrayUS[0]);
             if (result == 1)
             {
                 string s = string.Format("RXPKTSTATS: NP: {0}, NGP: {1}, NCP: {2}, RSSI: {3},{4}.", dataArrayUS[0], dataArrayUS[1], dataArrayUS[2], dataArrayUS[3], dataArrayUS[4]);
@@ -461,7 +461,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestRxdata1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToInt32(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value)));
+            return TestEngine.radiotestRxdata1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Parameters[1].Value, Convert.ToUInt16(Parameters[2].Value));
         }
     }
 
@@ -485,7 +485,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestRxdata2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToInt32(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value)));
+            return TestEngine.radiotestRxdata2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Parameters[1].Value, Convert.ToUInt16(Parameters[2].Value));
         }
     }
 
@@ -512,7 +512,7 @@ namespace BlueTest3
 
         public override int performCtsTest()
         {
-            var result = Convert.ToInt32(TestEngine.hqGetBer(engine.truetest_handle, 1000, ref dataArrayUI[0]));
+            var result = TestEngine.hqGetBer(engine.truetest_handle, 1000, ref dataArrayUI[0]);
             if (result == 1)
             {
                 dialog.report(true, "Bits received                    " + Strings.Format(dataArrayUI[0], "D"));
@@ -550,7 +550,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestBer1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToInt32(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value), 10000));
+            return TestEngine.radiotestBer1(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Parameters[1].Value, Convert.ToUInt16(Parameters[2].Value), 10000);
         }
     }
 
@@ -574,7 +574,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestBer2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToInt32(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value), 10000));
+            return TestEngine.radiotestBer2(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Parameters[1].Value, Convert.ToUInt16(Parameters[2].Value), 10000);
         }
     }
 
@@ -612,7 +612,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestBerLoopback(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal, 10000));
+            return TestEngine.radiotestBerLoopback(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal, 10000);
         }
     }
 
@@ -650,7 +650,7 @@ namespace BlueTest3
 
             Parameters[1].getPowerValues(ref powerInternal, ref powerExternal);
 
-            return Convert.ToInt32(TestEngine.radiotestLoopback(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal));
+            return TestEngine.radiotestLoopback(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), powerInternal, powerExternal);
         }
     }
 
@@ -688,7 +688,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgFreq(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value)));
+            return TestEngine.radiotestCfgFreq(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value), Convert.ToUInt16(Parameters[2].Value));
         }
     }
 
@@ -721,7 +721,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgPkt(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value)));
+            return TestEngine.radiotestCfgPkt(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value));
         }
     }
 
@@ -760,7 +760,7 @@ namespace BlueTest3
         public override int performTest()
         {
             uint bitCount = (Convert.ToUInt32(Parameters[0].Value) << 16) | Convert.ToUInt32(Parameters[1].Value);
-            return Convert.ToInt32(TestEngine.radiotestCfgBitError(engine.truetest_handle, bitCount, Convert.ToInt32(Parameters[2].Value)));
+            return TestEngine.radiotestCfgBitError(engine.truetest_handle, bitCount, Parameters[2].Value);
         }
     }
 
@@ -788,7 +788,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgTxIf(engine.truetest_handle, Convert.ToInt16(Parameters[0].Value)));
+            return TestEngine.radiotestCfgTxIf(engine.truetest_handle, Convert.ToInt16(Parameters[0].Value));
         }
     }
 
@@ -816,7 +816,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgXtalFtrim(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value)));
+            return TestEngine.radiotestCfgXtalFtrim(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value));
         }
     }
 
@@ -855,7 +855,7 @@ namespace BlueTest3
         public override int performTest()
         {
             uint lap = (Convert.ToUInt32(Parameters[1].Value) << 16) | Convert.ToUInt32(Parameters[2].Value);
-            return Convert.ToInt32(TestEngine.radiotestCfgUapLap(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), lap));
+            return TestEngine.radiotestCfgUapLap(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), lap);
         }
     }
 
@@ -883,7 +883,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgIqTrim(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value)));
+            return TestEngine.radiotestCfgIqTrim(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value));
         }
     }
 
@@ -911,7 +911,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgTxTrim(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value)));
+            return TestEngine.radiotestCfgTxTrim(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value));
         }
     }
 
@@ -939,7 +939,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestCfgLoLvl(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value)));
+            return TestEngine.radiotestCfgLoLvl(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value));
         }
     }
 
@@ -962,7 +962,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestDeepSleep(engine.truetest_handle));
+            return TestEngine.radiotestDeepSleep(engine.truetest_handle);
         }
     }
 
@@ -990,7 +990,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestPcmLb(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value)));
+            return TestEngine.radiotestPcmLb(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value));
         }
     }
 
@@ -1018,7 +1018,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestPcmExtLb(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value)));
+            return TestEngine.radiotestPcmExtLb(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value));
         }
     }
 
@@ -1051,7 +1051,7 @@ namespace BlueTest3
 
         public override int performTest()
         {
-            return Convert.ToInt32(TestEngine.radiotestStereoCodecLB(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value)));
+            return TestEngine.radiotestStereoCodecLB(engine.truetest_handle, Convert.ToUInt16(Parameters[0].Value), Convert.ToUInt16(Parameters[1].Value));
         }
     }
 }
