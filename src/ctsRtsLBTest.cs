@@ -13,8 +13,7 @@ namespace BlueTest3 {
 		/// Takes no parameters; the engine's return code is passed back unchanged.
 		/// </summary>
 		public override int performTest() {
-            int result = TestEngine.radiotestCtsRtsLb(Test.engine.truetest_handle);
-            return result;
+            return TestEngine.radiotestCtsRtsLb(Test.engine.truetest_handle);
 		}
 
 	}

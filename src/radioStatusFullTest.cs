@@ -28,11 +28,11 @@ namespace BlueTest3 {
 				Test.dialog.report(true, string.Format("    Local oscillator level: {0}", report[3]));
 				// IQ trim and frequency error print as uppercase hex, e.g. 26 becomes "0x1A"; the
 				// other fields print as decimal.
-				Test.dialog.report(true, string.Format("    IQ trim: 0x" + Microsoft.VisualBasic.Strings.Format(report[4], "X")));
+				Test.dialog.report(true, "    IQ trim: 0x" + Microsoft.VisualBasic.Strings.Format(report[4], "X"));
 				Test.dialog.report(true, string.Format("    Signal/image ratio for IQ trim: {0}", report[5]));
 				Test.dialog.report(true, string.Format("    Internal receiver attenuation: {0}", report[6]));
 				Test.dialog.report(true, string.Format("    Local Oscillator Amplitude: {0}", report[7]));
-				Test.dialog.report(true, string.Format("    Frequency Error: 0x" + Microsoft.VisualBasic.Strings.Format(report[8], "X")));
+				Test.dialog.report(true, "    Frequency Error: 0x" + Microsoft.VisualBasic.Strings.Format(report[8], "X"));
 				Test.dialog.report(true, string.Format("    Receive Frequency Error: {0}", report[9]));
 			}
             return result;

@@ -111,7 +111,7 @@ namespace BlueTest3
                 dialog.report(true, string.Format("    Internal receiver gain: {0}.", data[2]));
                 dialog.report(true, string.Format("    Internal receiver attenuation: {0}.", data[3]));
                 dialog.report(true, string.Format("    Local oscillator level: {0}.", data[4]));
-                dialog.report(true, string.Format("    IQ trim: 0x" + Strings.Format(data[5], "X")));
+                dialog.report(true, "    IQ trim: 0x" + Strings.Format(data[5], "X"));
                 dialog.report(true, string.Format("    Signal/image ratio for IQ trim: {0}.", data[6]));
             }
 
@@ -434,8 +434,7 @@ namespace BlueTest3
             int result = TestEngine.hqGetRxdata(engine.truetest_handle, 1000, ref dataArrayUS[0]);
             if (result == 1)
             {
-                string s = string.Format("RXPKTSTATS: NP: {0}, NGP: {1}, NCP: {2}, RSSI: {3},{4}.", dataArrayUS[0], dataArrayUS[1], dataArrayUS[2], dataArrayUS[3], dataArrayUS[4]);
-                dialog.report(true, s);
+                dialog.report(true, string.Format("RXPKTSTATS: NP: {0}, NGP: {1}, NCP: {2}, RSSI: {3},{4}.", dataArrayUS[0], dataArrayUS[1], dataArrayUS[2], dataArrayUS[3], dataArrayUS[4]));
             }
             return result;
         }
