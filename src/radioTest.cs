@@ -398,7 +398,7 @@ namespace BlueTest3
 
         public override int performCtsTest()
         {
-            int result = TestEngine.hqGetRssi(engine.truetest_handle, 1000, 1, ref dataArrayUS[0]);
+            int result = TestEngine.hqGetRssi(engine.truetest_handle, RADIOTEST_TIMEOUT, 1, ref dataArrayUS[0]);
             if (result == 1)
             {
                 dialog.report(true, string.Format("RSSI: {0}.", dataArrayUS[0]));
@@ -431,7 +431,7 @@ namespace BlueTest3
 
         public override int performCtsTest()
         {
-            int result = TestEngine.hqGetRxdata(engine.truetest_handle, 1000, ref dataArrayUS[0]);
+            int result = TestEngine.hqGetRxdata(engine.truetest_handle, RADIOTEST_TIMEOUT, ref dataArrayUS[0]);
             if (result == 1)
             {
                 dialog.report(true, string.Format("RXPKTSTATS: NP: {0}, NGP: {1}, NCP: {2}, RSSI: {3},{4}.", dataArrayUS[0], dataArrayUS[1], dataArrayUS[2], dataArrayUS[3], dataArrayUS[4]));
@@ -511,7 +511,7 @@ namespace BlueTest3
 
         public override int performCtsTest()
         {
-            var result = TestEngine.hqGetBer(engine.truetest_handle, 1000, ref dataArrayUI[0]);
+            var result = TestEngine.hqGetBer(engine.truetest_handle, RADIOTEST_TIMEOUT, ref dataArrayUI[0]);
             if (result == 1)
             {
                 dialog.report(true, "Bits received                    " + Strings.Format(dataArrayUI[0], "D"));
